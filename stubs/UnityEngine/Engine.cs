@@ -32,14 +32,10 @@ namespace UnityEngine
         public static void Frame(System.Action input = null)
         {
             frameCount++;
+            Awake();
             foreach (MonoBehaviour b in ActiveBehaviours())
             {
-                if (!b.awoken)
-                {
-                    b.awoken = true;
-                    Call(b, "Awake");
-                }
-                if (b.enabled && !b.started)
+                if (b.enabled && !b.started && !b.destroyed)
                 {
                     b.started = true;
                     Call(b, "Start");
@@ -87,12 +83,23 @@ namespace UnityEngine
             SceneManager.activeIndex = index;
             System.Console.WriteLine("scene " + index + " " + SceneManager.scenes[index].Key + " loaded");
             SceneManager.scenes[index].Value();
+            Awake();
+            DestroyDue();
+        }
+
+        /// <summary>
+        /// Active behaviours wake once: those of a new scene as it loads, others when first active.
+        /// </summary>
+        static void Awake()
+        {
             foreach (MonoBehaviour b in ActiveBehaviours())
             {
-                b.awoken = true;
-                Call(b, "Awake");
+                if (!b.awoken)
+                {
+                    b.awoken = true;
+                    Call(b, "Awake");
+                }
             }
-            DestroyDue();
         }
 
         internal static List<GameObject> ActiveObjects()
