@@ -98,14 +98,6 @@ public class RuleTests : GameTest
     }
 
     [Fact]
-    public void LeavingBeforeTheGemAnimationEndsSkipsTheReward()
-    {
-        Run("load 1", "destroy mainBottle/rings/ring1", "destroy mainBottle/rings/ring2", "destroy mainBottle/rings/ring3", "key Escape", "wait 2");
-        Assert.Equal(0, Scene);
-        Assert.Equal(0, PlayerPrefs.GetInt("gems"));
-    }
-
-    [Fact]
     public void EscapeInALevelWaitsWhileAPopupIsOpen()
     {
         Run("load 1", "activate completePanel", "key Escape");

@@ -35,7 +35,7 @@ namespace UnityEngine
             Awake();
             foreach (MonoBehaviour b in ActiveBehaviours())
             {
-                if (b.enabled && !b.started && !b.destroyed)
+                if (b.enabled && !b.started)
                 {
                     b.started = true;
                     Call(b, "Start");
