@@ -174,7 +174,10 @@ namespace UnityEngine
                     destroys.Remove(d);
                     if (d.Key is GameObject g && !g.destroyed)
                     {
-                        g.transform.SetParent(null);
+                        if (g.transform.parent != null)
+                        {
+                            g.transform.parent.children.Remove(g.transform);
+                        }
                         Unroot(g);
                         Dispose(g);
                     }
