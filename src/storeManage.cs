@@ -76,6 +76,7 @@ public class storeManage : MonoBehaviour
                 PlayerPrefs.SetString(gameObject.name, "isAvailable");
                 GetComponent<Button>().image.sprite = playSprite;
                 GetComponent<Button>().onClick.AddListener(playByThis);
+                GetComponent<Button>().onClick.RemoveListener(selectThisCannon);
 
             }
 
@@ -93,6 +94,7 @@ public class storeManage : MonoBehaviour
                 PlayerPrefs.SetString(gameObject.name, "isAvailable");
                 GetComponent<Button>().image.sprite = playSprite;
                 GetComponent<Button>().onClick.AddListener(playByThis);
+                GetComponent<Button>().onClick.RemoveListener(selectThisCannon);
 
 
             }
@@ -132,6 +134,7 @@ public class storeManage : MonoBehaviour
                 PlayerPrefs.SetString(gameObject.name, "isAvailable");
                 GetComponent<Button>().image.sprite = playSprite;
                 GetComponent<Button>().onClick.AddListener(playByThis);
+                GetComponent<Button>().onClick.RemoveListener(selectThisCannon);
             }
 
             else
@@ -153,6 +156,7 @@ public class storeManage : MonoBehaviour
                 PlayerPrefs.SetString(gameObject.name, "isAvailable");
                 GetComponent<Button>().image.sprite = playSprite;
                 GetComponent<Button>().onClick.AddListener(playByThis);
+                GetComponent<Button>().onClick.RemoveListener(selectThisCannon);
             }
             else
             {

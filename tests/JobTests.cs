@@ -65,21 +65,24 @@ public class JobTests : GameTest
     [Fact]
     public void J5_StoreOpensAndUnlocksByGemsAndLevel()
     {
-        PlayerPrefs.SetInt("gems", 150);
+        PlayerPrefs.SetInt("gems", 250);
         PlayerPrefs.SetInt("levelReached", 4);
         Run("tap store");
         Assert.Equal(46, Scene);
-        Assert.Equal("150", TextOf("pointText"));
+        Assert.Equal("250", TextOf("pointText"));
         Assert.Equal("isAvailable", PlayerPrefs.GetString("c1"));
         Assert.Equal("play", ImageOf("c1").sprite.name);
         Run("swipe left");
-        Assert.Equal(50, PlayerPrefs.GetInt("gems"));
+        Assert.Equal(150, PlayerPrefs.GetInt("gems"));
         Assert.Equal("play", ImageOf("c2").sprite.name);
         Run("swipe left");
         Assert.Equal("isAvailable", PlayerPrefs.GetString("c3"));
         Run("swipe left");
         Assert.Equal("locked", ImageOf("c4").sprite.name);
         Assert.True(GameObject.Find("c4").transform.GetChild(1).gameObject.activeSelf);
+        Run("swipe right", "swipe right", "tap c2");
+        Assert.Equal(0, Scene);
+        Assert.Equal(150, PlayerPrefs.GetInt("gems"));
     }
 
     [Fact]

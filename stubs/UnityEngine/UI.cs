@@ -32,6 +32,11 @@ namespace UnityEngine.UI
                 listeners.Add(call);
             }
 
+            public void RemoveListener(System.Action call)
+            {
+                listeners.Remove(call);
+            }
+
             /// <summary>
             /// A click: the start's "tap" calls this, as the event system would.
             /// </summary>
