@@ -313,6 +313,7 @@ public class GameManager : MonoBehaviour
             ErrPanel.SetActive(true);
             FindObjectOfType<SoundManager>().onNotinternet_c();
             failPanel.transform.GetChild(0).gameObject.SetActive(false);
+            GameObject.Find("okBtn").GetComponent<Button>().onClick.RemoveListener(okBtn);
             GameObject.Find("okBtn").GetComponent<Button>().onClick.AddListener(okBtn);
 
         }
