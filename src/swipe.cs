@@ -39,9 +39,8 @@ public class swipe : MonoBehaviour
             }
             if (Input.GetMouseButtonUp(0))
             {
-                // This cancels a pending posWait, and also the ad coroutine if the release comes
-                // within its first 0.5 s.
-                StopAllCoroutines();
+                // This cancels a pending posWait.
+                StopCoroutine("posWait");
                 ovrPos = false;
                 endPos = Camera.main.ScreenToViewportPoint(Input.mousePosition);
                 // Viewport x runs 0..1. A swipe ending further right steps back one cannon; the
@@ -56,7 +55,7 @@ public class swipe : MonoBehaviour
                     if (val == 0)
                     {
                         ovrPos = true;
-                        StartCoroutine(posWait());
+                        StartCoroutine("posWait");
                     }
                 }
                 if (firstPos.x > endPos.x)
@@ -68,7 +67,7 @@ public class swipe : MonoBehaviour
                     if (val == 15)
                     {
                         ovrPos = true;
-                        StartCoroutine(posWait());
+                        StartCoroutine("posWait");
                     }
                 }
                 // Only the child at index val stays active under currentCannonBtn. Indices beyond

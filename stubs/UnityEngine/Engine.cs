@@ -13,6 +13,7 @@ namespace UnityEngine
         {
             public MonoBehaviour owner;
             public IEnumerator body;
+            public string name;
             public int frame;
             public float at;
         }
@@ -219,16 +220,19 @@ namespace UnityEngine
         /// <summary>
         /// The routine runs at once up to its first yield, as in Unity.
         /// </summary>
-        internal static void StartCoroutine(MonoBehaviour owner, IEnumerator body)
+        internal static void StartCoroutine(MonoBehaviour owner, IEnumerator body, string name = null)
         {
-            Routine r = new Routine { owner = owner, body = body };
+            Routine r = new Routine { owner = owner, body = body, name = name };
             routines.Add(r);
             Step(r);
         }
 
-        internal static void StopCoroutines(MonoBehaviour owner)
+        /// <summary>
+        /// Without a name, every routine of the owner stops.
+        /// </summary>
+        internal static void StopCoroutines(MonoBehaviour owner, string name = null)
         {
-            routines.RemoveAll(r => r.owner == (object)owner);
+            routines.RemoveAll(r => r.owner == (object)owner && (name == null || r.name == name));
         }
 
         static void Step(Routine r)
@@ -245,13 +249,15 @@ namespace UnityEngine
             r.at = wait == null ? 0f : Time.time + wait.seconds;
         }
 
-        static void Call(MonoBehaviour b, string method)
+        internal static object Call(MonoBehaviour b, string method)
         {
+            object result = null;
             MethodInfo m = b.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
             if (m != null)
             {
-                Guard(() => m.Invoke(b, null));
+                Guard(() => result = m.Invoke(b, null));
             }
+            return result;
         }
 
         /// <summary>

@@ -110,6 +110,19 @@ namespace UnityEngine
             Engine.StartCoroutine(this, routine);
         }
 
+        /// <summary>
+        /// A routine started by its method's name can be stopped by that name.
+        /// </summary>
+        public void StartCoroutine(string methodName)
+        {
+            Engine.StartCoroutine(this, (IEnumerator)Engine.Call(this, methodName), methodName);
+        }
+
+        public void StopCoroutine(string methodName)
+        {
+            Engine.StopCoroutines(this, methodName);
+        }
+
         public void StopAllCoroutines()
         {
             Engine.StopCoroutines(this);
