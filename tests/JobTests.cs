@@ -5,12 +5,12 @@ using Xunit;
 using Object = UnityEngine.Object;
 
 /// <summary>
-/// One test a job of ../shared/JOBS.md, played through the start.
+/// One test for each job the game offers, played through the start.
 /// </summary>
 public class JobTests : GameTest
 {
     [Fact]
-    public void J1_HomeOpensWithBannerCannonAndWorldCounts()
+    public void HomeOpensWithBannerCannonAndWorldCounts()
     {
         storeManage.ttInt = 3;
         string seen = Run("load 0", "deactivate OceanLevels/level1/lock", "deactivate SnowLevels/level9/lock", "wait 0.5");
@@ -25,7 +25,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void J2_SettingsToggleSoundAndVibrationAndEscapeClosesThenQuits()
+    public void SettingsToggleSoundAndVibrationAndEscapeClosesThenQuits()
     {
         Run("tap setting");
         Assert.Equal("onSoundSprite", ImageOf("Sound").sprite.name);
@@ -42,7 +42,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void J3_NoAdsPopupSharesTheReachedLevel()
+    public void NoAdsPopupSharesTheReachedLevel()
     {
         PlayerPrefs.SetInt("levelReached", 7);
         Run("tap setting", "tap noAdsBtn");
@@ -55,7 +55,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void J4_FirstTapSignsInAndTheNextOpensThePanel()
+    public void FirstTapSignsInAndTheNextOpensThePanel()
     {
         Assert.Contains("game services: signed in", Run("tap achievement"));
         Assert.Contains("achievements:", Run("tap achievement"));
@@ -63,7 +63,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void J5_StoreOpensAndUnlocksByGemsAndLevel()
+    public void StoreOpensAndUnlocksByGemsAndLevel()
     {
         PlayerPrefs.SetInt("gems", 250);
         PlayerPrefs.SetInt("levelReached", 4);
@@ -86,7 +86,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void J6_TappingAGemCannonBuysItWithAsManyGemsAsItsPrice()
+    public void TappingAGemCannonBuysItWithAsManyGemsAsItsPrice()
     {
         PlayerPrefs.SetInt("gems", 100);
         Run("tap store", "swipe left");
@@ -99,7 +99,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void J7_PickingAnUnlockedCannonTakesItHome()
+    public void PickingAnUnlockedCannonTakesItHome()
     {
         PlayerPrefs.SetString("c3", "isAvailable");
         Run("tap store", "swipe left", "swipe left", "tap c3");
@@ -110,7 +110,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void J8_BackAndEscapeLeaveTheStore()
+    public void BackAndEscapeLeaveTheStore()
     {
         Run("tap store", "tap Back");
         Assert.Equal(0, Scene);
@@ -119,7 +119,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void J9_SwipesStepThroughTheCannonsAndOvershootAtTheEnd()
+    public void SwipesStepThroughTheCannonsAndOvershootAtTheEnd()
     {
         Assert.Contains("ad: banner shown", Run("tap store", "wait 0.5"));
         Transform strip = GameObject.Find("strip").transform;
@@ -135,7 +135,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void J10_LevelStartsWithTheCannonAFreshScoreAndItsLabels()
+    public void LevelStartsWithTheCannonAFreshScoreAndItsLabels()
     {
         PlayerPrefs.SetInt("currentCannon", 5);
         PlayerPrefs.SetInt("CurrentScore", 30);
@@ -150,7 +150,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void J11_HudShowsScoresAndGemsAndEasesTheBar()
+    public void HudShowsScoresAndGemsAndEasesTheBar()
     {
         PlayerPrefs.SetInt("gems", 250);
         Run("load 1");
@@ -166,7 +166,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void J12_ClearingTheMainBottleCompletesTheLevel()
+    public void ClearingTheMainBottleCompletesTheLevel()
     {
         string seen = Run("load 1", "destroy mainBottle/rings/ring1", "destroy mainBottle/rings/ring2", "destroy mainBottle/rings/ring3", "wait 1.2");
         Assert.Contains("Main Camera animates backAnim", seen);
@@ -181,7 +181,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void J13_FailCountdownHidesContinueAndTheVideoResumesPlay()
+    public void FailCountdownHidesContinueAndTheVideoResumesPlay()
     {
         Run("load 1", "activate failPanel", "wait 2");
         Assert.Equal(0f, GameObject.Find("continueBtn").transform.localScale.x);
@@ -194,7 +194,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void J14_AFullMeterFiresTheBoost()
+    public void AFullMeterFiresTheBoost()
     {
         Press_Space_to_Fire.fireFloat = 0.8f;
         string seen = Run("load 1", "fill fireBallBtn/meter 1", "tap fireBallBtn", "wait 0.7");
@@ -209,7 +209,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void J15_NextKeepsTheScoreRetryResetsItAndHomeLeaves()
+    public void NextKeepsTheScoreRetryResetsItAndHomeLeaves()
     {
         Run("load 1", "pref CurrentScore 40", "activate completePanel", "tap nxtBtn");
         Assert.Equal(2, Scene);
@@ -224,7 +224,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void J16_OneSoundManagerPlaysEachClipAtItsVolume()
+    public void OneSoundManagerPlaysEachClipAtItsVolume()
     {
         SoundManager sound = Object.FindObjectOfType<SoundManager>();
         Run("load 1");
@@ -248,7 +248,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void J17_OnlyTheFirstPremiumManagerIsKept()
+    public void OnlyTheFirstPremiumManagerIsKept()
     {
         PremiumFeaturesManager first = PremiumFeaturesManager.Instance;
         Run("load 0");
