@@ -32,9 +32,9 @@ public class GameManager : MonoBehaviour
     [SerializeField] private Text completeCurrentScoreTxt;
     [SerializeField] private Text completeBestScoreTxt;
 
-    private bool lpOnc;
+    private bool completeStarted;
     public bool BoostBool;
-    private bool canBoost;
+    private bool isBoosting;
 
     IEnumerator iswaitads()
     {
@@ -128,14 +128,15 @@ public class GameManager : MonoBehaviour
         }
 
         // The level counts as complete when the main bottle's first child has exactly one child
-        // left. lpOnc keeps the completion and the gem reward from starting again on later frames.
-        if (GameObject.FindGameObjectWithTag("mainBottle").transform.GetChild(0).transform.childCount == 1 && !lpOnc)
+        // left. completeStarted keeps the completion and the gem reward from starting again on
+        // later frames.
+        if (GameObject.FindGameObjectWithTag("mainBottle").transform.GetChild(0).transform.childCount == 1 && !completeStarted)
         {
             StartCoroutine(lvlComplete());
 
             StartCoroutine(gemAnim());
 
-            lpOnc = true;
+            completeStarted = true;
 
         }
 
@@ -252,7 +253,7 @@ public class GameManager : MonoBehaviour
     /// </summary>
     public void BoostFireButton()
     {
-        if (GameObject.Find("fireBallBtn").transform.GetChild(0).gameObject.GetComponent<Image>().fillAmount == 1 && canBoost == false)
+        if (GameObject.Find("fireBallBtn").transform.GetChild(0).gameObject.GetComponent<Image>().fillAmount == 1 && isBoosting == false)
         {
             if (GameObject.FindGameObjectWithTag("mainBottle").transform.GetChild(0).transform.childCount == 1)
             { 
@@ -261,7 +262,7 @@ public class GameManager : MonoBehaviour
             {
                 Camera.main.gameObject.GetComponent<Animator>().SetTrigger("canBool");
                 StartCoroutine(camAnimWait());
-                canBoost = true;
+                isBoosting = true;
             }
         }
     }
@@ -290,7 +291,7 @@ public class GameManager : MonoBehaviour
         Press_Space_to_Fire.fireFloat = 0;
         FindObjectOfType<Press_Space_to_Fire>().boostBulletFire();
         FindObjectOfType<Press_Space_to_Fire>().gameObject.transform.GetChild(2).gameObject.SetActive(false);
-        canBoost = false;
+        isBoosting = false;
     }
 
     public void retry()
