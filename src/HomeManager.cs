@@ -25,7 +25,7 @@ public class HomeManager : MonoBehaviour {
 	{
 		StartCoroutine (iswaitads ());
 		Screen.sleepTimeout = SleepTimeout.NeverSleep;
-		storeManage.ttInt = 0;
+		storeManage.startedButtons = 0;
 		if (PlayerPrefs.GetInt ("currentCannon") == 0) {
 			PlayerPrefs.SetInt ("currentCannon", 1);
 		}

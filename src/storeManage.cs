@@ -22,7 +22,7 @@ public class storeManage : MonoBehaviour
     /// Static and shared by every store button, so only the first button whose Start runs wires the
     /// Back listener.
     /// </summary>
-    public static int ttInt = 0;
+    public static int startedButtons = 0;
 
     void Update()
     {
@@ -54,8 +54,8 @@ public class storeManage : MonoBehaviour
             GetComponent<Button>().onClick.AddListener(selectThisCannon);
         }
 
-        ttInt = ttInt + 1;
-        if(ttInt == 1)
+        startedButtons = startedButtons + 1;
+        if(startedButtons == 1)
         {
             GameObject.Find("Back").GetComponent<Button>().onClick.AddListener(back);
         }

@@ -12,11 +12,11 @@ public class JobTests : GameTest
     [Fact]
     public void HomeOpensWithBannerCannonAndWorldCounts()
     {
-        storeManage.ttInt = 3;
+        storeManage.startedButtons = 3;
         string seen = Run("load 0", "deactivate OceanLevels/level1/lock", "deactivate SnowLevels/level9/lock", "wait 0.5");
         Assert.Contains("ad: banner shown", seen);
         Assert.Equal(SleepTimeout.NeverSleep, Screen.sleepTimeout);
-        Assert.Equal(0, storeManage.ttInt);
+        Assert.Equal(0, storeManage.startedButtons);
         Assert.Equal(1, PlayerPrefs.GetInt("currentCannon"));
         Assert.True(Shown("cannon1"));
         Assert.Equal("1/15", TextOf("ocean_txt"));
