@@ -87,9 +87,9 @@ public class storeManage : MonoBehaviour
             // When the store opens this buys the cannon by itself, but only with strictly more
             // gems than the price. With a price of 100 and 100 gems it stays locked until tapped,
             // since the tap check uses >=.
-            if (PlayerPrefs.GetInt("gems") > int.Parse(transform.GetChild(1).GetComponent<Text>().text.ToString()))
+            if (PlayerPrefs.GetInt("gems") > int.Parse(transform.GetChild(1).GetComponent<Text>().text))
             {
-                PlayerPrefs.SetInt("gems", PlayerPrefs.GetInt("gems") - int.Parse(transform.GetChild(1).GetComponent<Text>().text.ToString()));
+                PlayerPrefs.SetInt("gems", PlayerPrefs.GetInt("gems") - int.Parse(transform.GetChild(1).GetComponent<Text>().text));
                 transform.GetChild(1).gameObject.SetActive(false);
                 PlayerPrefs.SetString(gameObject.name, "isAvailable");
                 GetComponent<Button>().image.sprite = playSprite;
@@ -148,10 +148,10 @@ public class storeManage : MonoBehaviour
         }
         else if (onGems && !onLevel) //gem ile satýn alýncak cannonlar için
         {
-            if (PlayerPrefs.GetInt("gems") >= int.Parse(transform.GetChild(1).GetComponent<Text>().text.ToString()))
+            if (PlayerPrefs.GetInt("gems") >= int.Parse(transform.GetChild(1).GetComponent<Text>().text))
             {
                 FindObjectOfType<SoundManager>().onBuyCannon();
-                PlayerPrefs.SetInt("gems", PlayerPrefs.GetInt("gems") - int.Parse(transform.GetChild(1).GetComponent<Text>().text.ToString()));
+                PlayerPrefs.SetInt("gems", PlayerPrefs.GetInt("gems") - int.Parse(transform.GetChild(1).GetComponent<Text>().text));
                 transform.GetChild(1).gameObject.SetActive(false);
                 PlayerPrefs.SetString(gameObject.name, "isAvailable");
                 GetComponent<Button>().image.sprite = playSprite;
