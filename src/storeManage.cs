@@ -13,10 +13,10 @@ public class storeManage : MonoBehaviour
     public Sprite lockedSprite;
     public Sprite playSprite;
 
-    public bool onLevel;               //level ile b bir kez tiklandýktan sonra açýlan cannon lar için 
-    public bool onGems;                 //gem ile satýn alýncak cannonlar için
+    public bool onLevel;               //level ile b bir kez tiklandıktan sonra açılan cannon lar için 
+    public bool onGems;                 //gem ile satın alıncak cannonlar için
 
-    [SerializeField] private int levelValue;     //lvl 1,2,3,5,7.....ile satýn alýncak cannonlar için ve diðerleri için kullanýlcak
+    [SerializeField] private int levelValue;     //lvl 1,2,3,5,7.....ile satın alıncak cannonlar için ve diğerleri için kullanılcak
 
     /// <summary>
     /// Static and shared by every store button, so only the first button whose Start runs wires the
@@ -37,7 +37,7 @@ public class storeManage : MonoBehaviour
 
         // Cannon c1 is marked unlocked every time the store opens, so there is always a cannon to
         // pick.
-        PlayerPrefs.SetString("c1", "isAvailable"); //hazýr cannon olarak yükleme
+        PlayerPrefs.SetString("c1", "isAvailable"); //hazır cannon olarak yükleme
 
         // The string "isAvailable" under the button's name is the only marker for an unlocked
         // cannon.
@@ -65,7 +65,7 @@ public class storeManage : MonoBehaviour
     }
     void checkIt()
     {
-        if (onLevel) //level ile b bir kez tiklandýktan sonra açýlan cannon lar için 
+        if (onLevel) //level ile b bir kez tiklandıktan sonra açılan cannon lar için 
         {
 
             // The comparison is strictly greater: with levelValue 3, the cannon unlocks once
@@ -82,7 +82,7 @@ public class storeManage : MonoBehaviour
 
 
         }
-        else if (onGems && PlayerPrefs.GetString(gameObject.name) != "isAvailable") //gem ile satýn alýncak cannonlar için
+        else if (onGems && PlayerPrefs.GetString(gameObject.name) != "isAvailable") //gem ile satın alıncak cannonlar için
         {
             // When the store opens this buys the cannon by itself, but only with strictly more
             // gems than the price. With a price of 100 and 100 gems it stays locked until tapped,
@@ -125,7 +125,7 @@ public class storeManage : MonoBehaviour
     {
         Debug.Log(gameObject.name);
         // A cannon with both flags set, or neither, does nothing when tapped while locked.
-        if (onLevel && !onGems) //level ile b bir kez tiklandýktan sonra açýlan cannon lar için 
+        if (onLevel && !onGems) //level ile b bir kez tiklandıktan sonra açılan cannon lar için 
         {
             if (PlayerPrefs.GetInt(GlobalValue.levelReached) > levelValue) //quest one tamam
             {
@@ -146,7 +146,7 @@ public class storeManage : MonoBehaviour
             }
 
         }
-        else if (onGems && !onLevel) //gem ile satýn alýncak cannonlar için
+        else if (onGems && !onLevel) //gem ile satın alıncak cannonlar için
         {
             if (PlayerPrefs.GetInt("gems") >= int.Parse(transform.GetChild(1).GetComponent<Text>().text))
             {
